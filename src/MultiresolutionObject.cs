@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MultiresolutionObject : MonoBehaviour {
+	
+	GUITexture texture;
+	
+	void Start () {
+		texture = transform.GetComponent<GUITexture>();
+		// Scales inset position and size once, at Start.
+		texture.pixelInset = new Rect(Utils.getX(texture.pixelInset.x), Utils.getY(texture.pixelInset.y), Utils.getX(texture.pixelInset.width), Utils.getY(texture.pixelInset.height));
+		
+	}
+
+}
