@@ -177,6 +177,9 @@ public class FPS : MonoBehaviour {
 		gameover_button_home = GameObject.Find("gameover_button_home").GetComponent<DialogButton>();
 		gameover_button_home.TouchDown_Click_Event += HomeButton_OnClick;
 		
+		submitScoreButton = GameObject.Find("gameover_button_submitScore").GetComponent<DialogButton>();
+		submitScoreButton.TouchDown_Click_Event += SubmitScoreButton_OnClick;
+		
 		nextMissionButton = GameObject.Find("complete_button_nextMission").GetComponent<DialogButton>();
 		nextMissionButton.TouchDown_Click_Event += nextMissionButton_OnClick;
 		
@@ -230,7 +233,7 @@ public class FPS : MonoBehaviour {
 		fireButtonPressed = (Texture2D)Resources.Load("Images/Gameplay/Fire2",typeof(Texture2D));
 		fireButton = fireButtonNormal;
 		zoomButton = (Texture2D) Resources.Load("Images/Gameplay/zoom", typeof(Texture2D));
-		timeFont = ((GUISkin)Resources.Load("GUISkins/TimeFont",typeof(Texture2D)));
+		timeFont = ((GUISkin)Resources.Load("GUISkins/TimeFont",typeof(GUISkin)));
 		
 		muzzleFlash = transform.FindChild("muzzle_flash").gameObject;
 		muzzleFlash.animation["Flash"].speed = 5;
@@ -296,6 +299,7 @@ public class FPS : MonoBehaviour {
 		evt.floatParameter = 2;
 		evt.functionName = "StartLoadingWeapon";
 		animation["Show"].clip.AddEvent(evt);
+		SetWeaponReloadEvent(animation["Reload"].length);
 		
 		// The game timer is created with 4 and the end timer with 2. The end timer sets the delay
 		// between the end of a round and the game-over or complete screen.
@@ -544,7 +548,7 @@ public class FPS : MonoBehaviour {
 		PlayButtonSound();
 		GameConstants.isGameOver = false;
 		// This relies on scenes being named "Level" followed by a number, one after another.
-		Application.LoadLevel("Level" + (GameConstants.levelNo + 1));
+		Application.LoadLevel("Level" + (++GameConstants.levelNo));
 	}
 	
 	public void SubmitScoreButton_OnClick(GameObject sender){
@@ -890,7 +894,7 @@ public class FPS : MonoBehaviour {
 											audio.PlayOneShot(sound_fire);
 										}else{
 											if(hit.collider.tag == "Barrel"){
-												Barrel b1 = ((Component) hit.collider).GetComponent<Barrel>();
+												JetF16 b1 = ((Component) hit.collider).GetComponent<JetF16>();
 												// Only a barrel whose DoDamage returns true gets an
 												// explosion.
 												if(b1.DoDamage()){

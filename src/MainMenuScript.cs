@@ -98,6 +98,24 @@ public class MainMenuScript:MonoBehaviour
 		StatsButton = GameObject.Find("StatsButton");
 		StatsButton.GetComponent<DialogButton>().TouchDown_Click_Event += statsButton_OnClickListener;
 		
+		GameObject.Find("AchievementButton").GetComponent<DialogButton>().TouchDown_Click_Event += AchievementButton_OnClickListener;
+		GameObject.Find("FeedbackButton").GetComponent<DialogButton>().TouchDown_Click_Event += feedbackButton_OnClickListener;
+		GameObject.Find("StoreButton").GetComponent<DialogButton>().TouchDown_Click_Event += storeButton_OnClickListener;
+		
+		for(int i = 0; i < levelArray.Length; i++)
+		{
+			levelArray[i].transform.GetChild(0).GetComponent<DialogButton>().TouchDown_Click_Event += levelSelectionButton_OnClickListener;
+			foreach(DialogButton mission in levelArray[i].transform.GetChild(2).GetComponentsInChildren<DialogButton>(true))
+			{
+				mission.TouchDown_Click_Event += missionSelectionButton_OnClickListener;
+			}
+		}
+		selectedLevel = levelArray[0];
+		selectedMission = selectedLevel.transform.GetChild(2).GetChild(0).gameObject;
+		
+		lockedMissionDialog = GameObject.Find("LockedMissionDialog");
+		lockedMissionDialog.SetActive(false);
+		
 		
 		GooglePlayCenterWrapper.onSignInSucceededEvent += onSignInSucceededEventListener;
 		
