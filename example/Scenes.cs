@@ -124,9 +124,10 @@ public static class Scenes
 		GameObject camera = Make("Main Camera", pivot, true, "MainCamera");
 		camera.AddComponent<Camera>();
 
-		GameObject bullet = Engine.Prefab(Make("Bullet"));
+		GameObject bullet = Make("Bullet");
 		bullet.AddComponent<Rigidbody>();
 		Make("BulletCamera", bullet, false).AddComponent<Camera>();
+		Engine.Prefab(bullet);
 		GameObject detonator = Engine.Prefab(Make("Detonator"));
 		detonator.AddComponent<DetonatorForce>();
 		GameObject loading = Make("LoadingBackground", null, false);
@@ -174,18 +175,19 @@ public static class Scenes
 		briefing.helpTextArray = new string[6];
 		briefing.objectiveText = objectiveText.gameObject;
 
-		GameObject zombie = Engine.Prefab(Make("Zombie", null, true, "Zombie"));
+		GameObject zombie = Make("Zombie", null, true, "Zombie");
 		zombie.AddComponent<Zombie>();
 		Animation moves = zombie.AddComponent<Animation>();
 		Clip(moves, "Walk", 1);
 		Clip(moves, "Death", 1);
 		Box(Make("Body", zombie), 1, 1, 2, 1);
 		Box(Make("Head", zombie), 2.3f, 0.6f, 0.6f, 0.6f);
+		Engine.Prefab(zombie);
 
 		if (number < 4)
 		{
 			Area(zombie, "Area1", 0, 2, 0, null, null);
-			Area(zombie, "Area2", -8, 8, 0, null, null);
+			Area(zombie, "Area2", -8, 10, 0, null, null);
 		}
 		else
 		{

@@ -41,13 +41,16 @@ public class Zombie : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Counts the kill in the saved totals and for its Area; the body is removed a little later.
+	/// Counts the kill in the saved totals and for its Area. The body no longer stops bullets and
+	/// is removed a little later.
 	/// </summary>
 	public void Die(){
 		if(isHit)
 			return;
 		
 		isHit = true;
+		foreach(Collider c in GetComponentsInChildren<Collider>())
+			c.enabled = false;
 		animation.Play("Death");
 		GameConstants.totalKills++;
 		GameConstants.zombie_kills++;

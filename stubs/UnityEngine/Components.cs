@@ -198,6 +198,7 @@ namespace UnityEngine
 	/// <summary>A box: centre (from the object's position) and size, as the host sets them.</summary>
 	public class Collider : Component
 	{
+		public bool enabled = true;
 		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 
@@ -256,7 +257,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit { distance = distance };
 			bool found = false;
-			foreach (Collider c in Engine.All<Collider>())
+			foreach (Collider c in Engine.All<Collider>().Where(c => c.enabled))
 			{
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				int axis = -1;

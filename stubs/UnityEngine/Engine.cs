@@ -14,6 +14,7 @@ namespace UnityEngine
 		static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		internal static string pendingLevel;
+		static int frames, levelFrames;
 
 		public static string sceneName { get; private set; }
 		public static int sceneIndex { get; private set; }
@@ -33,6 +34,7 @@ namespace UnityEngine
 			recorded.Clear();
 			sounds.Clear();
 			drawn.Clear();
+			frames = 0;
 			Time.time = 0;
 			Input.Clear();
 			Input.touchList.Clear();
@@ -61,6 +63,7 @@ namespace UnityEngine
 			objects.Clear();
 			destroyQueue.Clear();
 			touching.Clear();
+			levelFrames = 0;
 			Time.timeSinceLevelLoad = 0;
 			sceneName = scenes[index].Key;
 			sceneIndex = index;
@@ -82,8 +85,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.deltaTime = 1 / 30f;
-			Time.time += Time.deltaTime;
-			Time.timeSinceLevelLoad += Time.deltaTime;
+			Time.time = ++frames / 30f;
+			Time.timeSinceLevelLoad = ++levelFrames / 30f;
 			MonoBehaviour[] fresh;
 			while ((fresh = Scripts().Where(b => !b.started && Live(b)).ToArray()).Length > 0)
 				foreach (MonoBehaviour b in fresh)
@@ -230,7 +233,7 @@ namespace UnityEngine
 
 		internal static void Collide()
 		{
-			Collider[] all = All<Collider>();
+			Collider[] all = All<Collider>().Where(c => c.enabled).ToArray();
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
