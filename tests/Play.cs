@@ -9,11 +9,12 @@ using Xunit;
 static class Play
 {
 	/// <summary>prefs: "key value" pairs, comma separated.</summary>
-	public static void Start(bool desktop = false, string prefs = "")
+	public static string Start(bool desktop = false, string prefs = "")
 	{
 		string file = Path.GetTempFileName();
 		File.WriteAllText(file, prefs.Replace(' ', '\t').Replace(',', '\n'));
 		Host.Start(file, desktop);
+		return file;
 	}
 
 	public static string Do(params string[] commands) { return string.Concat(commands.Select(Host.Do)); }
