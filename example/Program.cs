@@ -100,7 +100,16 @@ public static class Program
 		Host.Start("PlayerPrefs.txt", args.Contains("--desktop"));
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
-			Console.Write(Host.Do(line));
+		{
+			try
+			{
+				Console.Write(Host.Do(line));
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				Console.WriteLine("cannot read: " + line);
+			}
+		}
 		Engine.Quit();
 		Console.Write(Host.Show());
 	}

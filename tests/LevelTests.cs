@@ -144,6 +144,7 @@ public class LevelTests
 		Assert.True(GameConstants.isGameOver);
 		Play.Do("wait 2");
 		Assert.True(Play.Active("GameOverDialog"));
+		Assert.Contains("AdMob interstitial", Play.Show());
 	}
 
 	[Fact]

@@ -21,8 +21,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		internal Object Clone() { return (Object)MemberwiseClone(); }
 
-		public static Object Instantiate(Object original) { return Engine.Copy((GameObject)original, null); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject copy = Engine.Copy((GameObject)original, null);

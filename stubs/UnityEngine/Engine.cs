@@ -37,7 +37,6 @@ namespace UnityEngine
 			frames = 0;
 			Time.time = 0;
 			Input.Clear();
-			Input.touchList.Clear();
 			Input.keysHeld.Clear();
 			Input.mouseHeld = false;
 			Application.platform = desktop ? RuntimePlatform.LinuxPlayer : RuntimePlatform.Android;
