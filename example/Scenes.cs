@@ -67,6 +67,14 @@ public static class Scenes
 		animation.AddClip(clip, name);
 	}
 
+	static void StatsPanel(string button)
+	{
+		GameObject stats = Make("StatsBackground");
+		foreach (string name in new[] { "ShotsFired", "ShotsHit", "Accuracy", "CivilianRescued", "SurvivalTime", "Kills" })
+			Text(name, stats);
+		Button(button, stats);
+	}
+
 	static void MainMenu()
 	{
 		Make("MainMenu");
@@ -75,10 +83,7 @@ public static class Scenes
 			Button(name, gui);
 		Make("Sounds");
 
-		GameObject stats = Make("StatsBackground");
-		foreach (string name in new[] { "ShotsFired", "ShotsHit", "Accuracy", "CivilianRescued", "SurvivalTime", "Kills" })
-			Text(name, stats);
-		Button("StatsBackButton", stats);
+		StatsPanel("StatsBackButton");
 
 		GameObject rating = Make("RatingDialog");
 		foreach (string name in new[] { "button_likeit", "button_notnow", "button_bug" })
@@ -196,10 +201,7 @@ public static class Scenes
 			GameObject second = Area(zombie, "Area2", 0, 2, 3, third, objectives);
 			second.SetActive(false);
 			Area(zombie, "Area1", 0, 2, 3, second, objectives);
-			GameObject stats = Make("StatsBackground");
-			foreach (string name in new[] { "ShotsFired", "ShotsHit", "Accuracy", "CivilianRescued", "SurvivalTime", "Kills" })
-				Text(name, stats);
-			Button("StatsHomeButton", stats);
+			StatsPanel("StatsHomeButton");
 			Make("Skull");
 		}
 

@@ -140,9 +140,8 @@ public class LevelTests
 	public void ShootingACivilianFailsTheMission()
 	{
 		Play.Level();
-		Play.Do("drag 400 240 445 240", "touch 700 60");
+		Play.ShootACivilian();
 		Assert.True(GameConstants.isGameOver);
-		Play.Do("wait 2");
 		Assert.True(Play.Active("GameOverDialog"));
 		Assert.Contains("AdMob interstitial", Play.Show());
 	}
@@ -188,7 +187,8 @@ public class LevelTests
 		FPS fps = Play.Level();
 		for (int i = 0; i < 3; i++)
 			fps.DoDamage();
-		Play.Do("drag 400 240 445 240", "touch 700 60", "wait 2", "click gameover_button_restart", "wait 0.1");
+		Play.ShootACivilian();
+		Play.Do("click gameover_button_restart", "wait 0.1");
 		Assert.Equal("Level1", Engine.sceneName);
 		Assert.Equal(10, Bars());
 	}
@@ -197,7 +197,7 @@ public class LevelTests
 	public void HomeFromGameOverCountsTheAdAndRatingCountersAndGoesToTheMenu()
 	{
 		Play.Level(prefs: "ad_flag 2");
-		Play.Do("drag 400 240 445 240", "touch 700 60", "wait 2", "show");
+		Play.ShootACivilian();
 		Assert.Contains("Flurry event Maine Menu Button Click", Play.Do("click gameover_button_home", "show"));
 		Assert.Equal("MainMenu", Engine.sceneName);
 		Assert.Equal(3, PlayerPrefs.GetInt("ad_flag"));
@@ -208,7 +208,7 @@ public class LevelTests
 	public void SubmitScoreSignsInFirstThenSubmitsTheSavedKills()
 	{
 		Play.Level(prefs: "totalKills 42");
-		Play.Do("drag 400 240 445 240", "touch 700 60", "wait 2", "show");
+		Play.ShootACivilian();
 		string first = Play.Do("click gameover_button_submitScore", "show");
 		Assert.Contains("Google Play signed in", first);
 		Assert.DoesNotContain("score", first);

@@ -24,6 +24,9 @@ static class Play
 	public static string Text(string name) { return Find(name).GetComponent<TextMesh>().text; }
 	public static void Fire(float seconds) { Do("touch 700 60 " + seconds); }
 
+	/// <summary>Aims at the first civilian and fires once; the game-over dialog shows 2 s later.</summary>
+	public static void ShootACivilian() { Do("drag 400 240 445 240", "touch 700 60", "wait 2"); }
+
 	/// <summary>From the menu to the level's first mission with the weapon, through its briefing.</summary>
 	public static FPS Level(int level = 1, string weapon = "M16", bool desktop = false, string prefs = "")
 	{

@@ -58,7 +58,8 @@ public class RuleTests
 	public void TheEndTimerBuildsTheResultScreenOnce()
 	{
 		Play.Level();
-		Play.Do("drag 400 240 445 240", "touch 700 60", "wait 6");
+		Play.ShootACivilian();
+		Play.Do("wait 4");
 		Assert.Single(Engine.recorded, r => r.EndsWith("interstitial") && !r.StartsWith("AdMob"));
 	}
 
