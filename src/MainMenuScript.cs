@@ -412,7 +412,7 @@ public class MainMenuScript:MonoBehaviour
 			if (MenuSelectionGUI.activeSelf == true ) 
 			{	 
 			
-				if(ratingDialog != null)
+				if(ratingDialog != null && !StatsBackground.activeSelf)
 				{
 				
 					if(ratingDialog.activeSelf)
@@ -463,6 +463,11 @@ public class MainMenuScript:MonoBehaviour
 			else if(lockedMissionDialog != null && lockedMissionDialog.activeSelf)
 			{
 				lockedMissionDialog.SetActive(false);
+				GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
+				for(int i =0 ; i < buttons.Length;i++)
+				{
+					buttons[i].gameObject.GetComponent<DialogButton>().SetActive(true);
+				}
 			}
 			else
 			{

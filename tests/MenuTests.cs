@@ -55,7 +55,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LockedMissionShowsItsDialogAndTurnsTheButtonsOff()
+	public void LockedMissionTurnsTheButtonsOffUntilBackClosesItsDialog()
 	{
 		Play.Start();
 		int mission = GameConstants.missionNo;
@@ -64,6 +64,8 @@ public class MenuTests
 		Assert.Equal(mission, GameConstants.missionNo);
 		Play.Do("click M16");
 		Assert.Equal("MainMenu", Engine.sceneName);
+		Play.Do("key Escape", "click L1Mission1", "click M16");
+		Assert.Equal("Level1", Engine.sceneName);
 	}
 
 	[Fact]
@@ -151,11 +153,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void BackKeyClosesTheRatingAndLockedDialogsAndLeavesTheSelectionScreen()
+	public void BackKeyClosesTheRatingDialogStatsPanelAndLockedDialogAndLeavesTheSelectionScreen()
 	{
 		Play.Start(prefs: "rateus 1");
 		Play.Do("key Escape");
 		Assert.False(Play.Active("RatingDialog"));
+		Assert.DoesNotContain("ShowExitDialog", Play.Do("click StatsButton", "key Escape", "show"));
+		Assert.False(Play.Active("StatsBackground"));
+		Assert.True(Play.Active("PlayButton"));
 		Play.Do("click PlayButton", "click L1Mission2", "key Escape");
 		Assert.False(Play.Active("LockedMissionDialog") || Play.Active("MenuSelectionGUI"));
 		Play.Do("key Escape");
