@@ -473,10 +473,11 @@ public class FPS : MonoBehaviour {
 			if(Application.platform == RuntimePlatform.Android){
 				AdMob.showInterstitial();
 			}
-			// minutes only changes on exact multiples of 60 seconds in Update. The survival figure
-			// therefore adds the last whole-minute value plus the full elapsed seconds.
-			GameConstants.survival_minutes += (int)minutes;
-			GameConstants.survival_seconds += gameTimer.GetElapsedTime();
+			// The elapsed seconds are split into minutes and seconds, and seconds past 59 carry over.
+			GameConstants.survival_minutes += gameTimer.GetElapsedTime() / 60;
+			GameConstants.survival_seconds += gameTimer.GetElapsedTime() % 60;
+			GameConstants.survival_minutes += GameConstants.survival_seconds / 60;
+			GameConstants.survival_seconds %= 60;
 			
 			if(success){
 				GameConstants.isGameStarted = false;
@@ -517,11 +518,9 @@ public class FPS : MonoBehaviour {
 				text_zombie_kills.text = GameConstants.zombie_kills + "";
 				text_shots_hit.text = GameConstants.shotsHit + "";
 				text_shots_fired.text =  GameConstants.shotsFired + "";
-				// If no shots were fired this divides 0 by 0 in floating point, giving NaN, and
-				// the int cast of that value is not meaningful.
-				GameConstants.accuracy = ((float)GameConstants.shotsHit / (float)GameConstants.shotsFired) * 100f;
+				GameConstants.accuracy = GameConstants.shotsFired > 0 ? ((float)GameConstants.shotsHit / (float)GameConstants.shotsFired) * 100f : 0;
 				text_accuracy.text = (int)GameConstants.accuracy + "%";
-				text_survival_time.text = GameConstants.survival_minutes + ":"  + GameConstants.survival_seconds;
+				text_survival_time.text = GameConstants.survival_minutes + ":"  + GameConstants.survival_seconds.ToString("00");
 				for(int i=0; i<healthBars.Length;i++){
 					healthBars[i].SetActive(false);
 				}
@@ -567,6 +566,10 @@ public class FPS : MonoBehaviour {
 		GooglePlayCenterWrapper.showLeaderboard( GooglePlayCenterWrapper.leaderboard_kill_board );
 	}
 	
+	void OnDestroy(){
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener;
+	}
+	
 	public void PauseButton_OnClick(GameObject sender){
 		// A pause is ignored while already paused or after game over. The slow bullet sound is
 		// stopped, but the reload sound is paused so that resume can continue it.
@@ -607,6 +610,7 @@ public class FPS : MonoBehaviour {
 			gamePauseDialog.SetActive(false);
 			
 			gameTimer.resume();
+			audio_weaponReload.UnPause();
 			transform.parent.parent.audio.Play(); 
 			
 			GameObject[] areas = GameObject.FindGameObjectsWithTag("Area");
@@ -730,12 +734,12 @@ public class FPS : MonoBehaviour {
 			
 			i %= 60;
 			
-			// This adds a leading zero to minutes under 60. Seconds are not padded, so 65 s shows
-			// as "01:5".
-			if(minutes < 60){
-				text_time.text = "0"+minutes+":"+i;
+			// This adds a leading zero to minutes under 10 and pads the seconds, so 65 s shows
+			// as "01:05".
+			if(minutes < 10){
+				text_time.text = "0"+minutes+":"+i.ToString("00");
 			}else{
-				text_time.text = string.Empty+minutes+":"+i;
+				text_time.text = string.Empty+minutes+":"+i.ToString("00");
 			}
 			
 			damage.renderer.material.color = new Color(1F,1F,1F, damage.renderer.material.color.a - 0.02F);

@@ -25,9 +25,9 @@ public class GameTimer:MonoBehaviour
 	
 	
 	/// <summary>
-	/// Textures and the bar rect are set here, so the time bar is sized once at construction.
+	/// Textures and the bar rect are set here, so the time bar is sized once when the component wakes.
 	/// </summary>
-	public GameTimer()
+	void Awake()
 	{
 		
 	 	texture_gameplay_timebar_clock      = (Texture2D)Resources.Load("GamePlay/timebar_clock"      , typeof(Texture2D));

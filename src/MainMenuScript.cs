@@ -150,7 +150,7 @@ public class MainMenuScript:MonoBehaviour
 		text_shots_hit.text = "" + PlayerPrefs.GetInt("shotsHit",0) + "";
 		text_accuracy.text = "" + PlayerPrefs.GetInt("accuracy",0) + "%";
 		text_civilians_rescued.text = "" + PlayerPrefs.GetInt("civilianRescued",0) + "";
-		text_survival_time.text = "" + PlayerPrefs.GetInt("minutes",0) +":" +  PlayerPrefs.GetInt("seconds",0) + "";
+		text_survival_time.text = "" + PlayerPrefs.GetInt("minutes",0) +":" +  PlayerPrefs.GetInt("seconds",0).ToString("00") + "";
 		text_zombie_kills.text = "" +  PlayerPrefs.GetInt("zombie_kills",0) +  "";
 		
 		
@@ -366,13 +366,18 @@ public class MainMenuScript:MonoBehaviour
 	  	GooglePlayCenterWrapper.showLeaderboard(GooglePlayCenterWrapper.leaderboard_kill_board); 
 	} 
 	
+	void OnDestroy()
+	{
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener;
+	}
+	
 	public void notNowButton_OnClickListener(GameObject sender)
 	{
  		 		
 		PlayButtonSound();
 		ratingDialog.SetActive(false);
 		EnableButtons(true);
-		PlayerPrefs.GetInt("rateus",0);
+		PlayerPrefs.SetInt("rateus",0);
 		PlayerPrefs.Save();
 		FlurryAgent.Instance.logEvent("Not Now Button Click");
 		
@@ -386,7 +391,7 @@ public class MainMenuScript:MonoBehaviour
 		ratingDialog.SetActive(false);
 		EnableButtons(true);
 		SendFeedbackMail();
-		PlayerPrefs.GetInt("rateus",0);
+		PlayerPrefs.SetInt("rateus",0);
 		PlayerPrefs.Save();
 		FlurryAgent.Instance.logEvent("Bug Button Click ");
 	}

@@ -96,7 +96,7 @@ public class Missile: MonoBehaviour {
                 isDestroyMe = true;
 				
 				
-                audio.PlayOneShot(sound_headHit);
+                AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
                 transform.rigidbody.isKinematic = true;
 				
                 if (targetEnemy)

@@ -32,9 +32,9 @@ public class LevelTests
 		Assert.False(GameConstants.isGameStarted);
 		Play.Briefed("M16");
 		Assert.False(Play.Active("ObjectivesCamera") || Play.Active("ObjectiveText"));
-		Assert.Equal("00:0", Play.Text("ScoreTimeText"));
+		Assert.Equal("00:00", Play.Text("ScoreTimeText"));
 		Play.Do("wait 5");
-		Assert.Equal("00:5", Play.Text("ScoreTimeText"));
+		Assert.Equal("00:05", Play.Text("ScoreTimeText"));
 	}
 
 	[Fact]
@@ -263,17 +263,18 @@ public class LevelTests
 	public void PauseStopsTheClockTheAreasAndTheSoundsUntilResume()
 	{
 		Play.Level();
-		Play.Do("wait 1", "show", "click PauseButton");
+		Play.Do("wait 1", "touch 725 150", "show", "click PauseButton");
+		AudioSource reload = Play.Find("M16").GetComponentsInChildren<AudioSource>().Single(a => a.clip != null && a.clip.name == "Sound/M16Reloading");
 		Assert.True(Play.Active("GamePauseDialog"));
-		Assert.False(Play.Find("Pivot").audio.isPlaying);
+		Assert.False(Play.Find("Pivot").audio.isPlaying || reload.isPlaying);
 		Assert.Contains("Heyzap interstitial", Play.Show());
 		Play.Do("wait 5");
-		Assert.Equal("00:1", Play.Text("ScoreTimeText"));
+		Assert.Equal("00:01", Play.Text("ScoreTimeText"));
 		Assert.Null(Play.Find("Zombie"));
 		Play.Do("click ResumeButton", "wait 1.1");
-		Assert.Equal("00:2", Play.Text("ScoreTimeText"));
+		Assert.Equal("00:02", Play.Text("ScoreTimeText"));
 		Assert.NotNull(Play.Find("Zombie"));
-		Assert.True(Play.Find("Pivot").audio.isPlaying);
+		Assert.True(Play.Find("Pivot").audio.isPlaying && reload.isPlaying);
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ public class MenuTests
 	{
 		Play.Start(prefs: "shotsFired 12,shotsHit 6,accuracy 50,civilianRescued 3,minutes 2,seconds 5,zombie_kills 7");
 		string shown = Play.Do("click StatsButton", "show");
-		foreach (string text in new[] { "ShotsFired: 12", "ShotsHit: 6", "Accuracy: 50%", "CivilianRescued: 3", "SurvivalTime: 2:5", "Kills: 7" })
+		foreach (string text in new[] { "ShotsFired: 12", "ShotsHit: 6", "Accuracy: 50%", "CivilianRescued: 3", "SurvivalTime: 2:05", "Kills: 7" })
 			Assert.Contains("text " + text + "\n", shown);
 		foreach (string call in new[] { "Flurry session start", "Chartboost init", "LeadBolt init", "AdMob init", "Heyzap fetch" })
 			Assert.Contains(call, shown);
@@ -110,9 +110,11 @@ public class MenuTests
 		string shown = Play.Do("click button_notnow", "show");
 		Assert.False(Play.Active("RatingDialog"));
 		Assert.DoesNotContain("sendEmail", shown);
+		Assert.Equal(0, PlayerPrefs.GetInt("rateus", 9));
 		Play.Start(prefs: "rateus 1");
 		shown = Play.Do("click button_bug", "show");
 		Assert.False(Play.Active("RatingDialog"));
+		Assert.Equal(0, PlayerPrefs.GetInt("rateus", 9));
 		Assert.Contains("device com.oas.emailcompose.EmailActivity.sendEmail(", shown);
 	}
 

@@ -64,13 +64,16 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void ClockPadsTheMinutesButNotTheSeconds()
+	public void ClockPadsMinutesAndSecondsAndTheWinAddsTheSurvivalTimeWithSecondsCarried()
 	{
-		Play.Level();
+		FPS fps = Play.Level(prefs: "minutes 1,seconds 58");
 		foreach (GameObject area in GameObject.FindGameObjectsWithTag("Area"))
 			area.GetComponent<Area>().Pause();
 		Play.Do("wait 65");
-		Assert.Equal("01:5", Play.Text("ScoreTimeText"));
+		Assert.Equal("01:05", Play.Text("ScoreTimeText"));
+		fps.GameOverWithSuccess(true);
+		Assert.Equal(3, GameConstants.survival_minutes);
+		Assert.Equal(3, GameConstants.survival_seconds);
 	}
 
 	[Theory]

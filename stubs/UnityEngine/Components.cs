@@ -113,17 +113,21 @@ namespace UnityEngine
 		public float pitch = 1;
 		public AudioRolloffMode rolloffMode;
 		public bool isPlaying { get; private set; }
+		bool paused;
 
 		public void Play()
 		{
 			isPlaying = true;
+			paused = false;
 			Engine.Played(clip);
 		}
 
 		public void PlayDelayed(float delay) { Play(); }
 		public void PlayOneShot(AudioClip clip) { Engine.Played(clip); }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Engine.Played(clip); }
+		public void Stop() { isPlaying = paused = false; }
+		public void Pause() { paused = isPlaying; isPlaying = false; }
+		public void UnPause() { isPlaying = paused || isPlaying; paused = false; }
 	}
 
 	public class Camera : Behaviour

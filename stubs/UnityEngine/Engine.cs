@@ -14,6 +14,8 @@ namespace UnityEngine
 		static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		internal static string pendingLevel;
+		/// <summary>True while AddComponent runs a component's constructor, where the engine refuses loads.</summary>
+		internal static bool constructing;
 		static int frames, levelFrames;
 
 		public static string sceneName { get; private set; }
@@ -187,6 +189,7 @@ namespace UnityEngine
 			{
 				o.destroyed = true;
 				foreach (Component c in o.components) c.destroyed = true;
+				foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>()) Call(b, "OnDestroy", null);
 				objects.Remove(o);
 			}
 		}
@@ -219,7 +222,7 @@ namespace UnityEngine
 				Call(b, method, arg);
 		}
 
-		static void Call(MonoBehaviour b, string method, object arg)
+		internal static void Call(MonoBehaviour b, string method, object arg)
 		{
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null) return;

@@ -100,6 +100,8 @@ namespace UnityEngine
 	{
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			if (Engine.constructing)
+				throw new InvalidOperationException("Load is not allowed to be called from a MonoBehaviour constructor");
 			Object o = (Object)Activator.CreateInstance(systemTypeInstance);
 			o.name = path;
 			return o;
