@@ -278,9 +278,9 @@ public class FPS : MonoBehaviour {
 		audio_weaponReload.rolloffMode = AudioRolloffMode.Linear;
 		
 		reloadButton = (Texture2D) Resources.Load("Images/Gameplay/button_reload",typeof(Texture2D));
-		fireButtonRect = new Rect (Screen.width - Utils.getY(((float)fireButton.width)/1.2f+70), Screen.height - Utils.getY(((float)fireButton.height)/1.2f+20), Utils.getY(((float)fireButton.width)/1.1f), Utils.getY(((float)fireButton.height)/1.1f));
-		zoomButtonRect = new Rect (Screen.width - Utils.getY((float)zoomButton.width + 200), Screen.height - Utils.getY((float)zoomButton.height) - Utils.getY (5), Utils.getY((float)zoomButton.width-10), Utils.getY((float)zoomButton.height-10));
-		reloadButtonRect = new Rect (Screen.width - Utils.getY((float)90), Screen.height - Utils.getY((float)reloadButton.height) - Utils.getY(100), Utils.getY(reloadButton.width/2), Utils.getY(reloadButton.height/2));
+		fireButtonRect = new Rect (Screen.width - Utils.getY(fireButton.width/1.2f+70), Screen.height - Utils.getY(fireButton.height/1.2f+20), Utils.getY(fireButton.width/1.1f), Utils.getY(fireButton.height/1.1f));
+		zoomButtonRect = new Rect (Screen.width - Utils.getY(zoomButton.width + 200), Screen.height - Utils.getY(zoomButton.height) - Utils.getY (5), Utils.getY(zoomButton.width-10), Utils.getY(zoomButton.height-10));
+		reloadButtonRect = new Rect (Screen.width - Utils.getY(90), Screen.height - Utils.getY(reloadButton.height) - Utils.getY(100), Utils.getY(reloadButton.width/2), Utils.getY(reloadButton.height/2));
 
 		damage = GameObject.Find("Damage").gameObject;
 		damage.renderer.material.color = new Color(1,1,1, 0);
@@ -346,7 +346,7 @@ public class FPS : MonoBehaviour {
 		
 		// This centres the crosshair on the screen at half of its texture size, scaled by
 		// Utils.getY.
-		crossHairRect = new Rect (Screen.width / 2 - Utils.getY(((float)selectedCrosshair.width/2.0f))/2.0f, Screen.height / 2 - Utils.getY(((float)selectedCrosshair.height/2.0f))/2.0f, Utils.getY(((float)selectedCrosshair.width/2.0f)), Utils.getY(((float)selectedCrosshair.height/2.0f)));
+		crossHairRect = new Rect (Screen.width / 2 - Utils.getY(selectedCrosshair.width/2.0f)/2.0f, Screen.height / 2 - Utils.getY(selectedCrosshair.height/2.0f)/2.0f, Utils.getY(selectedCrosshair.width/2.0f), Utils.getY(selectedCrosshair.height/2.0f));
 		
  		// Children stay hidden until StartGame, so the weapon and HUD do not show during the
  		// intro.
@@ -518,7 +518,7 @@ public class FPS : MonoBehaviour {
 				text_zombie_kills.text = GameConstants.zombie_kills + "";
 				text_shots_hit.text = GameConstants.shotsHit + "";
 				text_shots_fired.text =  GameConstants.shotsFired + "";
-				GameConstants.accuracy = GameConstants.shotsFired > 0 ? ((float)GameConstants.shotsHit / (float)GameConstants.shotsFired) * 100f : 0;
+				GameConstants.accuracy = GameConstants.shotsFired > 0 ? (GameConstants.shotsHit / GameConstants.shotsFired) * 100f : 0;
 				text_accuracy.text = (int)GameConstants.accuracy + "%";
 				text_survival_time.text = GameConstants.survival_minutes + ":"  + GameConstants.survival_seconds.ToString("00");
 				for(int i=0; i<healthBars.Length;i++){
@@ -854,8 +854,8 @@ public class FPS : MonoBehaviour {
 									
 									
 									Zombie z = null;
-									if(((Component) hit.collider.transform.root).tag == "Zombie"){
-										z = ((Component) hit.collider.transform.root).GetComponent<Zombie>();
+									if(hit.collider.transform.root.tag == "Zombie"){
+										z = hit.collider.transform.root.GetComponent<Zombie>();
 										GameConstants.shotsHit += 1;
 										if(hit.collider.name.Contains("Head")){
 											// Only the first headshot on a zombie starts the
@@ -886,7 +886,7 @@ public class FPS : MonoBehaviour {
 										}
 									}else {
 										if(hit.collider.tag == "Civilian"){
-											Civilian c = ((Component) hit.collider).GetComponent<Civilian>();
+											Civilian c = hit.collider.GetComponent<Civilian>();
 											Destroy(bullet);
 											if(!c.isHit){
 												c.decreaseHealth();
@@ -898,7 +898,7 @@ public class FPS : MonoBehaviour {
 											audio.PlayOneShot(sound_fire);
 										}else{
 											if(hit.collider.tag == "Barrel"){
-												JetF16 b1 = ((Component) hit.collider).GetComponent<JetF16>();
+												JetF16 b1 = hit.collider.GetComponent<JetF16>();
 												// Only a barrel whose DoDamage returns true gets an
 												// explosion.
 												if(b1.DoDamage()){
@@ -1013,14 +1013,14 @@ public class FPS : MonoBehaviour {
 
 		selectedCrosshair = crosshair;
 		if (Physics.Raycast (ray, out hit, Mathf.Infinity) && hit.collider != null){
-			if(((Component) hit.collider.transform.root).tag == "Zombie"){
-				Zombie z = ((Component) hit.collider.transform.root).GetComponent<Zombie>();
+			if(hit.collider.transform.root.tag == "Zombie"){
+				Zombie z = hit.collider.transform.root.GetComponent<Zombie>();
 				if(z && !z.isHit){
 					selectedCrosshair = crosshair2;
 				}
 			}else {
 				if(hit.collider.tag == "Civilian"){
-					Civilian c = ((Component) hit.collider).GetComponent<Civilian>();
+					Civilian c = hit.collider.GetComponent<Civilian>();
 					if(c && !c.isHit){
 						selectedCrosshair = crosshair3;
 					}
@@ -1116,11 +1116,11 @@ public class FPS : MonoBehaviour {
     }
 	
 	private Timer CreateTimer(int delay_){
-		GameObject go3 = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-        Timer timer3 = (Timer) go3.GetComponent("Timer");
+		GameObject go = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
+        Timer timer = go.GetComponent<Timer>();
         
-		timer3.SetTimeDuration(delay_);
-		return timer3;
+		timer.SetTimeDuration(delay_);
+		return timer;
 	}
 	private void PlayButtonSound(){
 		audio.PlayOneShot(sound_buttonClick);

@@ -134,7 +134,7 @@ public class GameTimer:MonoBehaviour
 	{
 		timeDelay = t;
 		 
-		offsetx =  (float) texture_gameplay_timebar.width / timeDelay;
+		offsetx =  texture_gameplay_timebar.width / timeDelay;
 	}
 	
 	/// <summary>
