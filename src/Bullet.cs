@@ -39,7 +39,7 @@ public class Bullet : MonoBehaviour {
 		iTween.FadeTo(headShotText, iTween.Hash("alpha", 1f, "time", 0.3f));
 		iTween.FadeTo(headShotText, iTween.Hash("alpha", 0f, "time", 0.3f, "delay", 1.5f));
 		
-		GameObject.Find(GameConstants.SelectedWeaponName + "").GetComponent<FPS>().SetFireEnable(true);
+		GameObject.Find(GameConstants.SelectedWeaponName).GetComponent<FPS>().SetFireEnable(true);
 		Destroy(gameObject);
 	}
 }

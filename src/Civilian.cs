@@ -10,7 +10,7 @@ public class Civilian : MonoBehaviour {
 	private FPS player;
 	
 	void Start(){
-		player = GameObject.Find(GameConstants.SelectedWeaponName + "").GetComponent<FPS>();
+		player = GameObject.Find(GameConstants.SelectedWeaponName).GetComponent<FPS>();
 	}
 	
 	public void decreaseHealth(){

@@ -157,7 +157,7 @@ public class FPS : MonoBehaviour {
 		
 		GameConstants.totalKills = PlayerPrefs.GetInt("totalKills",0);
 		
-		GameObject headShotText = GameObject.Find("HeadshotText").gameObject;
+		GameObject headShotText = GameObject.Find("HeadshotText");
 		headShotText.renderer.material.color = new Color(1,1,1, 0);
 		
 		GameConstants.totalPoints = PlayerPrefs.GetInt("points");
@@ -282,7 +282,7 @@ public class FPS : MonoBehaviour {
 		zoomButtonRect = new Rect (Screen.width - Utils.getY(zoomButton.width + 200), Screen.height - Utils.getY(zoomButton.height) - Utils.getY (5), Utils.getY(zoomButton.width-10), Utils.getY(zoomButton.height-10));
 		reloadButtonRect = new Rect (Screen.width - Utils.getY(90), Screen.height - Utils.getY(reloadButton.height) - Utils.getY(100), Utils.getY(reloadButton.width/2), Utils.getY(reloadButton.height/2));
 
-		damage = GameObject.Find("Damage").gameObject;
+		damage = GameObject.Find("Damage");
 		damage.renderer.material.color = new Color(1,1,1, 0);
 		
 		// Animation events call methods on this object by name, so renaming StartGameNowEvent or

@@ -11,7 +11,7 @@ public class GamePlay:MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		string selectedWeapon = GameConstants.SelectedWeaponName.ToString();
+		string selectedWeapon = GameConstants.SelectedWeaponName;
 		for(int i =0 ; i < playerWeaponsArray.Length ; i++)
 		{
 			if(selectedWeapon == playerWeaponsArray[i].name)

@@ -124,7 +124,7 @@ public class MainMenuScript:MonoBehaviour
 		
 		sound_buttonClick  = (AudioClip)Resources.Load("Sound/Button Click2", typeof(AudioClip));
 			
-		audio_button =  GameObject.Find("Sounds").gameObject.AddComponent<AudioSource>();
+		audio_button =  GameObject.Find("Sounds").AddComponent<AudioSource>();
 		audio_button.clip 		  = sound_buttonClick ;
 		audio_button.playOnAwake  = false;
 		audio_button.Stop();
@@ -164,7 +164,7 @@ public class MainMenuScript:MonoBehaviour
 		AdNetworkID_Android.LoadAdNetworks();
 		
 		
-		ratingDialog = GameObject.Find("RatingDialog").gameObject;
+		ratingDialog = GameObject.Find("RatingDialog");
 		ratingDialog.SetActive(false);
 		
 		// Rate us code
@@ -320,7 +320,7 @@ public class MainMenuScript:MonoBehaviour
 			GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 			for(int i =0 ; i < buttons.Length;i++)
 			{				 
-				 buttons[i].gameObject.GetComponent<DialogButton>().SetActive(false); 
+				 buttons[i].GetComponent<DialogButton>().SetActive(false); 
 				
 			}
 		}
@@ -471,7 +471,7 @@ public class MainMenuScript:MonoBehaviour
 				GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 				for(int i =0 ; i < buttons.Length;i++)
 				{
-					buttons[i].gameObject.GetComponent<DialogButton>().SetActive(true);
+					buttons[i].GetComponent<DialogButton>().SetActive(true);
 				}
 			}
 			else

@@ -67,7 +67,7 @@ public class Missile: MonoBehaviour {
         targetEnemy = obj.transform.parent.gameObject;
         // The body becomes non-kinematic only once a target is set, so physics velocity takes
         // effect.
-        transform.rigidbody.isKinematic = false;
+        rigidbody.isKinematic = false;
 
         if (smoke_trail)
         {
@@ -97,7 +97,7 @@ public class Missile: MonoBehaviour {
 				
 				
                 AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
-                transform.rigidbody.isKinematic = true;
+                rigidbody.isKinematic = true;
 				
                 if (targetEnemy)
 				{
@@ -118,7 +118,7 @@ public class Missile: MonoBehaviour {
                     Destroy(r.gameObject);
                 }
 
-                Destroy(transform.gameObject);
+                Destroy(gameObject);
             }
  
         }

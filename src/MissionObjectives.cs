@@ -54,7 +54,7 @@ public class MissionObjectives : MonoBehaviour {
 		currentTime = Time.timeSinceLevelLoad;
 		isStartUpdate = true;
 		// Throws NullReferenceException if no object carries the selected weapon's name.
-		player = GameObject.Find(GameConstants.SelectedWeaponName + "").GetComponent<FPS>();
+		player = GameObject.Find(GameConstants.SelectedWeaponName).GetComponent<FPS>();
 		GameConstants.isStartHeli=false;
 	}
 	
@@ -151,7 +151,7 @@ public class MissionObjectives : MonoBehaviour {
 		// Values 2, 4 and 6 end the briefing: camera and text hide and the player starts.
 		if (v == 2 || v == 4 || v == 6) {
 			GameConstants.isStartHeli = true;
-			this.transform.gameObject.SetActive (false);
+			gameObject.SetActive (false);
 			text.gameObject.SetActive (false);
 			player.StartGame ();
 		}
