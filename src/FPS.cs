@@ -245,7 +245,7 @@ public class FPS : MonoBehaviour {
 		
 		healthBars = new GameObject[10];
 		
-		for(int i=0;i<=9;i++){
+		for(int i=0;i<healthBars.Length;i++){
 			healthBars[i] = GameObject.Find("HealthBar"+(i+1));
 			healthBars[i].SetActive(false);
 		}
@@ -593,8 +593,8 @@ public class FPS : MonoBehaviour {
 			
 			foreach(GameObject area in areas)
 			{
-				Area fmScript = area.GetComponent<Area>();
-				fmScript.Pause();
+				Area areaScript = area.GetComponent<Area>();
+				areaScript.Pause();
 			}
 			
 			transform.parent.parent.audio.Pause(); 
@@ -617,8 +617,8 @@ public class FPS : MonoBehaviour {
 			
 			foreach(GameObject area in areas)
 			{
-				Area fmScript = area.GetComponent<Area>();
-				fmScript.Resume();
+				Area areaScript = area.GetComponent<Area>();
+				areaScript.Resume();
 			}
 		}
 	}
@@ -661,15 +661,15 @@ public class FPS : MonoBehaviour {
 	
 	
 	
-	public void SetTotalKills(int kil){
+	public void SetTotalKills(int kills){
 		// Each kill adds 30 times the weapon's point value, then the total is saved right away so
-		// it survives quitting mid-round. The kil argument only updates the label.
+		// it survives quitting mid-round. The kills argument only updates the label.
 		GameConstants.totalPoints += 30 * GameConstants.SelectedWeaponPoints;
 		PlayerPrefs.SetInt("totalKills", GameConstants.totalKills);
 		PlayerPrefs.SetInt("points", GameConstants.totalPoints);
 		PlayerPrefs.Save();
 		
-		text_kills.text = string.Empty+kil;
+		text_kills.text = string.Empty+kills;
 		text_points.text = string.Empty + GameConstants.totalPoints;
 	}
 	
@@ -764,8 +764,8 @@ public class FPS : MonoBehaviour {
 						OnTouchUp(touch.position);
 				}
 				
-				for (int i2 = 0; i2 < Input.touchCount; i2++) {
-					Touch touch = Input.GetTouch(i2);
+				for (int touchIndex = 0; touchIndex < Input.touchCount; touchIndex++) {
+					Touch touch = Input.GetTouch(touchIndex);
 					if(isInBounds(fireButtonRect, touch.position)){
 						isFiring = true;
 					}
@@ -898,10 +898,10 @@ public class FPS : MonoBehaviour {
 											audio.PlayOneShot(sound_fire);
 										}else{
 											if(hit.collider.tag == "Barrel"){
-												JetF16 b1 = hit.collider.GetComponent<JetF16>();
+												JetF16 barrel = hit.collider.GetComponent<JetF16>();
 												// Only a barrel whose DoDamage returns true gets an
 												// explosion.
-												if(b1.DoDamage()){
+												if(barrel.DoDamage()){
 													GameObject go = (GameObject) Instantiate(Detonators[0], hit.point, hit.transform.rotation);
 													go.GetComponent<DetonatorForce>().power = 1500;
 													go.GetComponent<DetonatorForce>().radius = 15;

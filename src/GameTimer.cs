@@ -13,7 +13,7 @@ public class GameTimer:MonoBehaviour
     private  double start_paused_seconds = -1;
     private  double paused_seconds = -1;
     private float timeDelay = 0;
-	private float offsetx;
+	private float widthPerSecond;
 	
 
 	public Texture2D texture_gameplay_timebar_clock,
@@ -77,10 +77,10 @@ public class GameTimer:MonoBehaviour
 	
 		if(!isPaused && isStarted)
 		{ 		
-			// The bar shrinks by offsetx scaled pixels per unpaused second. With a 200 px texture
-			// and a 20 s duration, offsetx is 10, so after 5 s the width is getX(200) -
+			// The bar shrinks by widthPerSecond scaled pixels per unpaused second. With a 200 px texture
+			// and a 20 s duration, widthPerSecond is 10, so after 5 s the width is getX(200) -
 			// getX(10)*5.
-			timebar_rect.width = Utils.getX(texture_gameplay_timebar.width) -  Utils.getX(offsetx)  * (float)((Time.timeSinceLevelLoad - start ) - paused_seconds); 
+			timebar_rect.width = Utils.getX(texture_gameplay_timebar.width) -  Utils.getX(widthPerSecond)  * (float)((Time.timeSinceLevelLoad - start ) - paused_seconds); 
 		}
 		GUI.DrawTexture (timebar_rect, texture_);
 	}
@@ -127,14 +127,14 @@ public class GameTimer:MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Must be called before the bar is drawn; offsetx is only set here, and a zero duration
+	/// Must be called before the bar is drawn; widthPerSecond is only set here, and a zero duration
 	/// divides by zero.
 	/// </summary>
 	public void SetTimeDuration(float t)
 	{
 		timeDelay = t;
 		 
-		offsetx =  texture_gameplay_timebar.width / timeDelay;
+		widthPerSecond =  texture_gameplay_timebar.width / timeDelay;
 	}
 	
 	/// <summary>
